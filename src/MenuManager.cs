@@ -468,6 +468,7 @@ public class MenuManager : MonoBehaviour
 
     public void SkipLevel()
     {
+        LoadNextLevel(false);
     }
 
     public void LoadLevel(int levelNumber)
