@@ -222,7 +222,7 @@ public class MenuManager : MonoBehaviour
                 PausePressed();
             }
 
-            if (!_LoadScreen.activeSelf && _GameScreen2.activeSelf)
+            else if (!_LoadScreen.activeSelf && _GameScreen2.activeSelf)
             {
                 _LevelTimer += Time.deltaTime;
 

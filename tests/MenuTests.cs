@@ -144,6 +144,7 @@ public class MenuTests : GameTest
         Do("wait 0.1", "call ADManager ShowRewarded");
         Assert.Equal(500, PlayerPrefs.GetInt("TotalCoin"));
         PlayerPrefs.SetInt("RemoveAD", 1);
+        log.GetStringBuilder().Clear();
         Do("call ADManager ShowRewarded", "call ADManager HideBannerTopLeft", "call ADManager HideBannerTopRightLarge", "wait 8.1", "tap");
         Assert.Equal(500, PlayerPrefs.GetInt("TotalCoin"));
         Assert.Equal("", Banners);
