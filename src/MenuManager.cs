@@ -1096,6 +1096,7 @@ public class MenuManager : MonoBehaviour
         forest.SetActive(true);
         city.SetActive(false);
         desert.SetActive(false);
+        water.SetActive(false);
         lvlp1 = true;
         lvlp2 = false;
         lvlp3 = false;
@@ -1110,6 +1111,7 @@ public class MenuManager : MonoBehaviour
         forest.SetActive(false);
         city.SetActive(true);
         desert.SetActive(false);
+        water.SetActive(false);
         lvlp1 = false;
         lvlp2 = true;
         lvlp3 = false;
@@ -1124,6 +1126,7 @@ public class MenuManager : MonoBehaviour
         forest.SetActive(false);
         city.SetActive(false);
         desert.SetActive(true);
+        water.SetActive(false);
         lvlp3 = true;
         lvlp1 = false;
         lvlp2 = false;

@@ -102,12 +102,14 @@ public class MenuTests : GameTest
     public void EachWorldHasItsOwnProgressKey()
     {
         PlayerPrefs.SetInt("levelMax", 5);
-        ToLevelList(1);
-        Assert.Equal("Level 5 \n\n No Score", Texts(menu._LevelButtonsContainer)[4]);
-        Assert.EndsWith("6 - Locked", Texts(menu._LevelButtonsContainer)[5]);
-        Do("call MenuManager backlevel1", "call MenuManager mode4", "wait 0.2");
+        ToLevelList(4);
         Assert.Equal("Level 31 \n\n No Score", Texts(menu._LevelButtonsContainer4)[0]);
         Assert.EndsWith("32 - Locked", Texts(menu._LevelButtonsContainer4)[1]);
+        Do("call MenuManager backlevel4", "call MenuManager mode1", "wait 0.2");
+        Assert.Equal("Level 5 \n\n No Score", Texts(menu._LevelButtonsContainer)[4]);
+        Assert.EndsWith("6 - Locked", Texts(menu._LevelButtonsContainer)[5]);
+        Assert.True(Active("forest") && !Active("water"));
+        Do("call MenuManager backlevel1", "call MenuManager mode4", "wait 0.2");
         Do("level 32");
         Assert.False(Active("_LoadScreen"));
         Assert.Contains("Sound: Button", log.ToString());
