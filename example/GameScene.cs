@@ -18,7 +18,7 @@ public static class GameScene
     public static MenuManager Build(string prefsFile)
     {
         Host.Clear();
-        BannerReset();
+        GoogleMobileAds.Api.BannerView.all.Clear();
         objects.Clear();
         PlayerPrefs.Open(prefsFile);
 
@@ -88,8 +88,6 @@ public static class GameScene
         menu.SetActive(true);
         return manager;
     }
-
-    static void BannerReset() => GoogleMobileAds.Api.BannerView.all.Clear();
 
     static GameObject Make(string name, GameObject parent)
     {
