@@ -17,6 +17,7 @@ public static class Program
         string line;
         while (!Host.quitRequested && (line = Console.ReadLine()) != null)
             Run(line, Console.Out);
+        PlayerPrefs.Save(); // as Unity does when the application quits
     }
 
     public static void Run(string line, TextWriter output)
@@ -108,7 +109,7 @@ public static class Program
                 + $"accelerate {bike.accelerate}, brake {bike.brake}, left {bike.left}, right {bike.right}, "
                 + FormattableString.Invariant($"rear wheel spin {bike.rearWheel.angularVelocity.magnitude:F1}, on ground {bike.onGround}, crashed {bike.crashed}"));
         if (GameObject.FindGameObjectWithTag("Level"))
-            output.WriteLine("Water displacement: " + (Shader.IsKeywordEnabled("WATER_VERTEX_DISPLACEMENT_ON") ? "on" : "off")
+            output.WriteLine(FormattableString.Invariant($"Time scale: {Time.timeScale:0.##}; water displacement: ") + (Shader.IsKeywordEnabled("WATER_VERTEX_DISPLACEMENT_ON") ? "on" : "off")
                 + string.Concat(Gizmos.lines.Select(l => $"; gizmo line {l.from} to {l.to} {l.color}")));
     }
 
@@ -118,7 +119,16 @@ public static class Program
         foreach (Component c in g.GetComponentsInChildren<Component>().Where(c => c.gameObject == g && !(c is Transform)))
         {
             object enabled = c.GetType().GetProperty("enabled")?.GetValue(c) ?? c.GetType().GetField("enabled")?.GetValue(c);
-            output.WriteLine("  " + c.GetType().Name + (enabled is bool on ? (on ? " (enabled)" : " (disabled)") : ""));
+            string state = c switch
+            {
+                Rigidbody r => $"kinematic {r.isKinematic}",
+                Renderer r => $"material {r.material?.name}, texture offset {r.material?.GetTextureOffset("_MainTex")}",
+                AudioSource a => FormattableString.Invariant($"volume {a.volume:0.##}, pitch {a.pitch:0.##}"),
+                ParticleSystem p => FormattableString.Invariant($"rate {p.emission.rateOverTime}"),
+                _ => null
+            };
+            string[] parts = new[] { enabled is bool on ? (on ? "enabled" : "disabled") : null, state }.Where(x => x != null).ToArray();
+            output.WriteLine("  " + c.GetType().Name + (parts.Length > 0 ? " (" + string.Join(", ", parts) + ")" : ""));
         }
     }
 }

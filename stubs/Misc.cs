@@ -53,7 +53,12 @@ namespace UnityEngine
     {
         public float volume = 1f, pitch = 1f;
 
-        public void PlayOneShot(AudioClip clip) => Console.WriteLine("Sound: " + clip.name);
+        // The listener's volume silences every source.
+        public void PlayOneShot(AudioClip clip)
+        {
+            if (AudioListener.volume > 0f)
+                Console.WriteLine("Sound: " + clip.name);
+        }
     }
 
     public static class AudioListener

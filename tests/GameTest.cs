@@ -33,13 +33,6 @@ public abstract class GameTest : IDisposable
             Program.Run(line, log);
     }
 
-    protected string Show(string obj = "")
-    {
-        var output = new StringWriter();
-        Program.Run("show " + obj, output);
-        return output.ToString();
-    }
-
     // Sets saved progress as an earlier run of the game would have left it.
     protected void Saved(string key, float value)
     {

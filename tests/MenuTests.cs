@@ -1,4 +1,6 @@
 using GoogleMobileAds.Api;
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -62,7 +64,10 @@ public class MenuTests : GameTest
     public void UnlockingSpendsPointsOrShowsThePanel()
     {
         Saved("highscore", 6000f);
-        Do("wait 8.1", "tap", "call MenuManager playmenu", "call MenuManager carunlock1");
+        Environment.SetEnvironmentVariable("PREFS_FILE", prefs);
+        Console.SetIn(new StringReader("wait 8.1\ntap\ncall MenuManager playmenu\ncall MenuManager carunlock1"));
+        Program.Main();
+        PlayerPrefs.Open(prefs); // what the next start reads
         Assert.Equal(1, PlayerPrefs.GetInt("u1"));
         Assert.Equal(1000f, PlayerPrefs.GetFloat("highscore"));
         Do("call MenuManager carunlock2");
@@ -121,6 +126,8 @@ public class MenuTests : GameTest
         Do("call MenuManager SoundButton");
         Assert.Equal(0f, AudioListener.volume);
         Assert.True(Active("soundoff"));
+        Do("call MenuManager PlayButtonSound");
+        Assert.DoesNotContain("Sound:", log.ToString());
         Do("call MenuManager SoundButton", "call MenuManager PlayButtonSound");
         Assert.Equal(1f, AudioListener.volume);
         Assert.True(Active("soundon"));
