@@ -49,14 +49,15 @@ public static class GameScene
         };
         foreach (string n in new[] { "c1", "c2", "c3", "c4", "nextbtn", "prebtn", "selectbtn", "cl1", "cl2", "cl3", "CU1", "CU2", "CU3" })
             parents[n] = "_CarSelect";
+        GameObject Parent(string name) => parents.TryGetValue(name, out string p) ? objects[p] : canvas;
         FieldInfo[] fields = typeof(MenuManager).GetFields().Where(f => !f.Name.Contains("Prefab")).ToArray();
         foreach (FieldInfo f in fields.Where(f => f.FieldType == typeof(GameObject)).OrderBy(f => parents.ContainsKey(f.Name)))
-            f.SetValue(manager, Make(f.Name, parents.TryGetValue(f.Name, out string p) ? objects[p] : canvas));
+            f.SetValue(manager, Make(f.Name, Parent(f.Name)));
         foreach (FieldInfo f in fields.Where(f => f.FieldType == typeof(GameObject)))
             objects[f.Name].SetActive(activeAtStart.Contains(f.Name));
         foreach (FieldInfo f in fields.Where(f => typeof(Graphic).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(ScrollRect)))
             f.SetValue(manager, typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(f.FieldType)
-                .Invoke(Make(f.Name, parents.TryGetValue(f.Name, out string p) ? objects[p] : canvas), null));
+                .Invoke(Make(f.Name, Parent(f.Name)), null));
         foreach (FieldInfo f in fields.Where(f => f.FieldType == typeof(AudioClip)))
             f.SetValue(manager, new AudioClip { name = f.Name.Trim('_').Replace("Clip", "") });
         manager._GameScreen1.AddComponent<CanvasGroup>();

@@ -61,12 +61,7 @@ public class InputVCR : MonoBehaviour
                 string[] pair = parts[i].Split('=');
                 bool state;
                 if (bool.TryParse(pair[1], out state))
-                {
-                    InputInfo input = new InputInfo();
-                    input.inputName = pair[0];
-                    input.buttonState = state;
-                    frame.inputs.Add(input);
-                }
+                    frame.inputs.Add(Button(pair[0], state));
                 else
                     frame.syncedProperties.Add(new FrameProperty(pair[0], pair[1]));
             }

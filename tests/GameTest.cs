@@ -49,6 +49,7 @@ public abstract class GameTest : IDisposable
         Do("level " + level, "wait 7.1");
     }
 
+    protected int Count(string text) => log.ToString().Split(text).Length - 1;
     protected static Motorcycle_Controller Bike => Motorcycle_Controller.Instance;
     protected static GameObject Find(string name) => GameObject.Find(name);
     protected bool Active(string name) => GameScene.objects[name].activeInHierarchy;

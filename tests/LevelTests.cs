@@ -4,7 +4,6 @@ using Xunit;
 
 public class LevelTests : GameTest
 {
-    int Count(string text) => log.ToString().Split(text).Length - 1;
     static float X(string name) => Find(name).transform.position.x;
 
     void WaitForGhost()

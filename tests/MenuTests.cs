@@ -142,7 +142,7 @@ public class MenuTests : GameTest
         Assert.Contains("Ad: video shown", log.ToString());
         Do("call MenuManager No", "call MenuManager rateus", "call MenuManager policy");
         Assert.True(Active("_MenuSelect"));
-        Assert.Equal(2, log.ToString().Split("Open URL: https://").Length - 1);
+        Assert.Equal(2, Count("Open URL: https://"));
         Do("call MenuManager Yes");
         Assert.True(Host.quitRequested);
     }
