@@ -34,7 +34,8 @@ public class ADManager : MonoBehaviour
             if (_instance == null)
             {
                 _instance = FindObjectOfType<ADManager>();
-                DontDestroyOnLoad(_instance.gameObject);
+                if (_instance)
+                    DontDestroyOnLoad(_instance.gameObject);
             }
             return ADManager._instance;
         }
@@ -283,6 +284,7 @@ public class ADManager : MonoBehaviour
         if (PlayerPrefs.GetInt("RemoveAD") == 0)
         {
             interstitial.Destroy();
+            interstitial = new InterstitialAd(interstitialID);
         }
     }
 

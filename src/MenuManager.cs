@@ -439,7 +439,7 @@ public class MenuManager : MonoBehaviour
         {
             RestartCourse();
         }
-        else
+        else if (_RestartTimer >= 0f)
         {
             Restart();
         }
@@ -496,7 +496,7 @@ public class MenuManager : MonoBehaviour
 
         _Overlay.CrossFadeAlpha(1f, 0f, false);
         _LoadingImage.SetActive(true);
-        if (!restartbtn)
+        if (!restartbtn && ADManager.Instance)
         {
             ADManager.Instance.ShowInterstitial();
         }
@@ -768,6 +768,7 @@ public class MenuManager : MonoBehaviour
         float prev = PlayerPrefs.GetFloat("highscore");
         s = score + prev;
         PlayerPrefs.SetFloat("highscore", s);
+        score = 0;
         SendCollisionToParent.count = 0;
         highscoretextcar.text = ("" + PlayerPrefs.GetFloat("highscore"));
         s = PlayerPrefs.GetFloat("highscore");
@@ -1383,7 +1384,7 @@ public class MenuManager : MonoBehaviour
             PlayerPrefs.SetInt("u1", 1);
             s -= 5000;
             PlayerPrefs.SetFloat("highscore", s);
-            highscoretext.text = ("" + PlayerPrefs.GetFloat("highscore"));
+            highscoretextcar.text = ("" + PlayerPrefs.GetFloat("highscore"));
             cl1.SetActive(false);
             selectbtn.SetActive(true);
         }
@@ -1400,7 +1401,7 @@ public class MenuManager : MonoBehaviour
             PlayerPrefs.SetInt("u2", 1);
             s -= 10000;
             PlayerPrefs.SetFloat("highscore", s);
-            highscoretext.text = ("" + PlayerPrefs.GetFloat("highscore"));
+            highscoretextcar.text = ("" + PlayerPrefs.GetFloat("highscore"));
             cl2.SetActive(false);
             selectbtn.SetActive(true);
         }
@@ -1417,7 +1418,7 @@ public class MenuManager : MonoBehaviour
             PlayerPrefs.SetInt("u3", 1);
             s -= 15000;
             PlayerPrefs.SetFloat("highscore", s);
-            highscoretext.text = ("" + PlayerPrefs.GetFloat("highscore"));
+            highscoretextcar.text = ("" + PlayerPrefs.GetFloat("highscore"));
             cl3.SetActive(false);
             selectbtn.SetActive(true);
         }

@@ -65,7 +65,7 @@ public class InputInfo
 
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        return (inputName + isAxis + mouseButtonNum).GetHashCode();
     }
 }
 

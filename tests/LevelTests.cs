@@ -32,6 +32,15 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void LevelLoadsWithoutAnAdManager()
+    {
+        Object.Destroy(Find("ADManager"));
+        Play();
+        Assert.True(Active("_GameScreen2") && Bike);
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+
+    [Fact]
     public void ControlsSpinTheWheelsAndLeanTheBody()
     {
         Play();
@@ -160,6 +169,8 @@ public class LevelTests : GameTest
         Assert.Equal(400f, PlayerPrefs.GetFloat("highscore"));
         Do("call MenuManager LoadNextLevelButtonPress", "wait 7.1");
         Assert.Equal("Level 2", menu._LevelLabel.text);
+        Do("touch rider Finish");
+        Assert.Equal(400f, PlayerPrefs.GetFloat("highscore"));
     }
 
     [Fact]
@@ -199,9 +210,10 @@ public class LevelTests : GameTest
         Play();
         Do("touch Moto(Clone) CheckpointA", "call MenuManager RestartButtonStart", "wait 0.5", "call MenuManager RestartButtonEnd", "wait 7.1");
         Assert.Equal(60f, Bike.body.transform.position.x);
-        Do("call MenuManager RestartButtonStart", "wait 1.1", "wait 7.1");
+        Do("call MenuManager RestartButtonStart", "wait 1.1", "call MenuManager RestartButtonEnd", "wait 7.1");
         Assert.False(PlayerPrefs.HasKey("CheckPoint1"));
         Assert.Equal(0f, Bike.body.transform.position.x);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
     }
 
     [Fact]
