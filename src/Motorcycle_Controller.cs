@@ -239,13 +239,12 @@ public class Motorcycle_Controller : MonoBehaviour
 				Instance.crash = true;
 			}
 			CameraController.Instance._Target = null;
-			Rigidbody[] componentsInChildren = rider.GetComponentsInChildren<Rigidbody>();
-			foreach (Rigidbody obj in componentsInChildren)
+			foreach (Rigidbody ragdollPart in rider.GetComponentsInChildren<Rigidbody>())
 			{
-				obj.isKinematic = false;
-				obj.constraints = RigidbodyConstraints.None;
-				obj.interpolation = RigidbodyInterpolation.Interpolate;
-				obj.collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
+				ragdollPart.isKinematic = false;
+				ragdollPart.constraints = RigidbodyConstraints.None;
+				ragdollPart.interpolation = RigidbodyInterpolation.Interpolate;
+				ragdollPart.collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
 			}
 			rider.velocity = body.velocity * 5f;
 			rider.angularVelocity = body.angularVelocity * 5f;
@@ -279,19 +278,19 @@ public class Motorcycle_Controller : MonoBehaviour
 			// wheel and positive z brakes it.
 			if (frontWheel.angularVelocity.magnitude < speed * _BoostAmount)
 			{
-				frontWheel.AddTorque(new Vector3(0f, 0f, (0f - speed) * _BoostAmount * Time.fixedDeltaTime), ForceMode.Impulse);
+				frontWheel.AddTorque(new Vector3(0f, 0f, -speed * _BoostAmount * Time.fixedDeltaTime), ForceMode.Impulse);
 			}
 			rearWheel.freezeRotation = false;
 			if (rearWheel.angularVelocity.magnitude < speed * _BoostAmount)
 			{
 				// The rear gets 0.8 of the front's impulse, or 0.4 when the front has no contact.
 				// With the defaults and a 0.02 s step, that is front 1.2 and rear 0.96 or 0.48.
-				float num = 0.8f;
+				float rearShare = 0.8f;
 				if (!frontGround)
 				{
-					num = 0.4f;
+					rearShare = 0.4f;
 				}
-				rearWheel.AddTorque(new Vector3(0f, 0f, (0f - speed) * _BoostAmount * Time.fixedDeltaTime * num), ForceMode.Impulse);
+				rearWheel.AddTorque(new Vector3(0f, 0f, -speed * _BoostAmount * Time.fixedDeltaTime * rearShare), ForceMode.Impulse);
 			}
 		}
 		else if (brake)
@@ -326,11 +325,11 @@ public class Motorcycle_Controller : MonoBehaviour
 		{
 			if (!inAir)
 			{
-				body.AddTorque(new Vector3(0f, 0f, (0f - groundedWeightFactor) * Time.fixedDeltaTime));
+				body.AddTorque(new Vector3(0f, 0f, -groundedWeightFactor * Time.fixedDeltaTime));
 			}
 			else
 			{
-				body.AddTorque(new Vector3(0f, 0f, (0f - inAirRotationSpeed) * Time.fixedDeltaTime));
+				body.AddTorque(new Vector3(0f, 0f, -inAirRotationSpeed * Time.fixedDeltaTime));
 			}
 		}
 		// Contact on either wheel counts as grounded.
