@@ -148,7 +148,7 @@ public class MenuManager : MonoBehaviour
 
         for (int i = 0; i < 10; i++)
         {
-            GameObject _tmpButton = (GameObject)Instantiate(_LevelButtonPrefab);
+            GameObject _tmpButton = Instantiate(_LevelButtonPrefab);
             _tmpButton.transform.SetParent(_LevelButtonsContainer.transform, false);
             _tmpButton.GetComponent<LevelButtonScript>().SetLevelNumber(i + 1);
         }
@@ -165,7 +165,7 @@ public class MenuManager : MonoBehaviour
 
         for (int i = 10; i < 20; i++)
         {
-            GameObject _tmpButton = (GameObject)Instantiate(_LevelButtonPrefab);
+            GameObject _tmpButton = Instantiate(_LevelButtonPrefab);
             _tmpButton.transform.SetParent(_LevelButtonsContainer2.transform, false);
             _tmpButton.GetComponent<LevelButtonScript>().SetLevelNumber(i + 1);
         }
@@ -182,7 +182,7 @@ public class MenuManager : MonoBehaviour
 
         for (int i = 20; i < 30; i++)
         {
-            GameObject _tmpButton = (GameObject)Instantiate(_LevelButtonPrefab);
+            GameObject _tmpButton = Instantiate(_LevelButtonPrefab);
             _tmpButton.transform.SetParent(_LevelButtonsContainer3.transform, false);
             _tmpButton.GetComponent<LevelButtonScript>().SetLevelNumber(i + 1);
         }
@@ -198,7 +198,7 @@ public class MenuManager : MonoBehaviour
 
         for (int i = 30; i < _NumberLevels; i++)
         {
-            GameObject _tmpButton = (GameObject)Instantiate(_LevelButtonPrefab);
+            GameObject _tmpButton = Instantiate(_LevelButtonPrefab);
             _tmpButton.transform.SetParent(_LevelButtonsContainer4.transform, false);
             _tmpButton.GetComponent<LevelButtonScript>().SetLevelNumber(i + 1);
         }
@@ -540,7 +540,7 @@ public class MenuManager : MonoBehaviour
 
 
 
-        GameObject level = (GameObject)Resources.Load("Level" + levelNumber) as GameObject;
+        GameObject level = Resources.Load("Level" + levelNumber) as GameObject;
 
         // Pause the art so it doesn't continue for long period of time
         yield return new WaitForSeconds(3f);

@@ -8,6 +8,6 @@ public class StartController : MonoBehaviour
 	private void OnDrawGizmos()
 	{
 		Gizmos.color = Color.red;
-		Gizmos.DrawLine(base.transform.position, base.transform.position + new Vector3(700f, 0f, 0f));
+		Gizmos.DrawLine(transform.position, transform.position + new Vector3(700f, 0f, 0f));
 	}
 }

@@ -13,6 +13,6 @@ public class TweenController : MonoBehaviour
 
 	private void Start()
 	{
-		LeanTween.moveLocal(base.gameObject, base.gameObject.transform.localPosition + _PositionOffset, _Speed).setLoopPingPong().setDelay(_Delay);
+		LeanTween.moveLocal(gameObject, transform.localPosition + _PositionOffset, _Speed).setLoopPingPong().setDelay(_Delay);
 	}
 }

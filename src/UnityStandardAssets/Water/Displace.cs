@@ -15,7 +15,7 @@ namespace UnityStandardAssets.Water
 		/// </summary>
 		public void Awake()
 		{
-			if (base.enabled)
+			if (enabled)
 			{
 				OnEnable();
 			}
